@@ -70,7 +70,7 @@ namespace Maryblyt7.Core
             // Any value other than "Apples" (case-insensitive), including an empty one, gives
             // PEARS.
             props.SeasonType = (iniFileR["SeasonProperties"]["Season Type"].ToUpper() == "APPLES") 
-                ? Core.SeasonType.APPLES : Core.SeasonType.PEARS;
+                ? Core.SeasonType.Apples : Core.SeasonType.Pears;
             // The writer stores line breaks as the literal "<\n>", so a multi-line description
             // fits on one INI line. Here they are turned back into CRLF.
             props.Description = iniFileR["SeasonProperties"]["Description"].Replace("<\\n>", "\r\n");

@@ -258,7 +258,7 @@ namespace Maryblyt71.Core
                                 Records[i].EipNotes.Add("DH reduced by 1/2 from "
                                     + x.ToString("0.0")
                                     + " to " + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
-                                    + " due to 1st day <= " + COLD_DAY_TEMP.DegF + " F.");
+                                    + " due to 2nd day <= " + COLD_DAY_TEMP.DegF + " F.");
                             }
                             else if (ColdDayCounter > 2)
                             {                            
