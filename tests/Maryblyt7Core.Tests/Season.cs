@@ -1,10 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
 namespace Maryblyt7.Core.Tests
 {
     /// <summary>
-    /// Writes a season file in the V7 layout to a new temp folder and returns its path.
+    /// Writes season files in the V7 layout to a new temp folder and runs the model on them.
     /// </summary>
     internal static class Season
     {
@@ -20,6 +23,23 @@ namespace Maryblyt7.Core.Tests
             string file = Path.Combine(folder, "season.csv");
             File.WriteAllLines(file, new[] { Header }.Concat(rows.Select(row => "\"" + row.Replace(",", "\",\"") + "\"")));
             return file;
+        }
+
+        /// <summary>
+        /// Loads rows without dates, one day each from 3/1/14; missing trailing fields are blank.
+        /// </summary>
+        public static DataFile Load(params string[] rows)
+        {
+            DataFile file = new DataFile();
+            file.LoadFile(Write(rows.Select((row, day) => new DateTime(2014, 3, 1).AddDays(day).ToString("M/d/yy", CultureInfo.InvariantCulture)
+                + "," + row + new string(',', 6 - row.Count(c => c == ','))).ToArray()));
+            return file;
+        }
+
+        public static IList<OutputRecord> Run(params string[] rows)
+        {
+            DataFile file = Load(rows);
+            return new PredictionModel().GetPredictionOutputs(file.Records, file.ModelThresholds, true);
         }
     }
 }
