@@ -247,7 +247,9 @@ namespace Maryblyt7.Core
                 bool sprayDataAccumulated = false;
 
                 // The window includes today. If the start index was moved past i, no iteration
-                // runs and eip keeps its value from the previous day.
+                // runs and the day's EIP stays 0.
+                eip = 0;
+                tempEip = 0;
                 for (int j = integrationStartDateIndex; j <= i; j++)
                 {
                     //track each day as

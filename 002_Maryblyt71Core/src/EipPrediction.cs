@@ -157,6 +157,10 @@ namespace Maryblyt71.Core
                     ddClockReverse = Context.HeatClock.GetHeatClock(EIP_TEMP_LOW, EIP_TEMP_HIGH);
                     bool sprayOccured = false;
 
+                    // If the kill check moved the start past i, the loop does not run and the
+                    // day's EIP stays 0.
+                    eip = 0;
+                    nEIP = 0;
                     for (int j = ddIntegrationWindowIndex; j <= i; j++)
                     {
                         //add to eip dd/heat clock

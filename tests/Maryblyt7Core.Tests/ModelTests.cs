@@ -60,6 +60,15 @@ namespace Maryblyt7.Core.Tests
         }
 
         [Fact]
+        public void EipIsZeroOnABlossomKillDay()
+        {
+            var outputs = Season.Run("B,80,60", "B,80,60", "B,80,20", "B,80,60");
+
+            Assert.Equal(new[] { 73, 145, 0, 73 }, outputs.Select(o => o.EIP));
+            Assert.Contains("Window moved to 3/4 due to temp <= 24 F.", outputs[2].EipNotes);
+        }
+
+        [Fact]
         public void EipIsZeroBeforeBloomAndFromPetalFall()
         {
             var outputs = Season.Run("GT,80,60", "B,80,60", "PF,80,60", "B,80,60");
