@@ -66,9 +66,9 @@ namespace Maryblyt7.Core
 					{
 						clocksTBS.Add(Context.HeatClock.GetHeatClock(TBS_TEMP_LOW, TBS_TEMP_HIGH));
 					}
-					// The 28 F check repeats the FrostOccurred test, so a frost day after EIP
-					// first reached 100 can add two clocks on the same day.
-					if (r.MinimumTemperature.DegF <= 28.0)
+					// The 28 F check repeats the FrostOccurred test, so it only runs when the test
+					// above started no clock, and a frost day adds one clock, not two.
+					else if (r.MinimumTemperature.DegF <= 28.0)
 					{						
 						if (EIPReached)
 						{

@@ -58,7 +58,7 @@ namespace Maryblyt71.Core
 					{
 						heatClocks.Add(this.Context.HeatClock.GetHeatClock(this.TBS_TEMP_LOW, this.TBS_TEMP_HIGH));
 					}
-					if (outputRecord.MinimumTemperature.DegF <= 28.0 && eipReached)
+					else if (outputRecord.MinimumTemperature.DegF <= 28.0 && eipReached)
 					{
 						heatClocks.Add(this.Context.HeatClock.GetHeatClock(this.TBS_TEMP_LOW, this.TBS_TEMP_HIGH));
 					}

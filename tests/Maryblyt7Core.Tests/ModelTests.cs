@@ -116,6 +116,10 @@ namespace Maryblyt7.Core.Tests
             Assert.Equal(new[] { 0 }, outputs[1].TBS);
             Assert.Equal(new[] { 1, 0 }, outputs[2].TBS);
             Assert.Equal(new[] { 16, 15 }, outputs[3].TBS);
+
+            // A frost night on a day whose EIP is still at least 100 starts one clock, not two.
+            var frost = Season.Run("B,95,85", "B,95,26", "B,80,60");
+            Assert.Equal(new[] { 15 }, frost[2].TBS);
         }
 
         [Fact]
