@@ -47,9 +47,9 @@ namespace Maryblyt7.Core
 
                     for (int i = 0; i < parts.Length; i++)
                     {
-                        // A field that is a single quote character both starts and ends with a
-                        // quote; Substring(1, -1) would then throw.
-                        if (parts[i].StartsWith("\"") && parts[i].EndsWith("\""))
+                        // The length check keeps a lone quote character from being stripped into
+                        // an invalid substring.
+                        if (parts[i].Length > 1 && parts[i].StartsWith("\"") && parts[i].EndsWith("\""))
                         {
                             parts[i] = parts[i].Substring(1, parts[i].Length - 2);
                         }
@@ -181,7 +181,8 @@ namespace Maryblyt7.Core
                     string line = reader.ReadLine();
                     string[] parts = line.Split(',');
 
-                    if (parts.Length == 0)
+                    // A blank line splits into one empty field and is skipped.
+                    if (parts.Length == 0 || parts[0].Length == 0)
                     {
                         continue;
                     }

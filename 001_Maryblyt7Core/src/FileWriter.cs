@@ -31,7 +31,7 @@ namespace Maryblyt7.Core
 
             CultureInfo culture = (CultureInfo)Thread.CurrentThread.CurrentCulture.Clone();
             // Invariant culture keeps a dot as the decimal separator so the comma delimited output
-            // stays parseable. It is not restored if the write throws.
+            // stays parseable. It is restored even if the write throws.
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 
             StringBuilder str = new StringBuilder();
@@ -60,10 +60,15 @@ namespace Maryblyt7.Core
                    .Append(Get(rec.Notes)).Append("\r\n");
             }
 
-            //just overwrite - it is what it is
-            File.WriteAllText(filename, str.ToString());
-
-            Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                //just overwrite - it is what it is
+                File.WriteAllText(filename, str.ToString());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
 
@@ -89,12 +94,12 @@ namespace Maryblyt7.Core
             if (w.Cause == WetnessType.Rain)
             {
                 // Rain is written as a number of inches, while dew and fog are written as their
-                // enum names, not the R/D/F codes.
+                // D/F codes.
                 return Get(w.Inches.ToString("0.00"));
             }
             else
             {
-                return Get(w.Cause.ToString());
+                return Get(w.Cause);
             }
         }
 

@@ -107,11 +107,15 @@ public class SettingsWriter
         iniFileR["TBS"]["Temp High"]              = thresholds.TbsTempHigh.DegF.ToString();
         iniFileR["TBS"]["Temp Low"]               = thresholds.TbsTempLow.DegF.ToString();
 
-        // If Save throws, the culture restore below is skipped.
-        iniFileR.Save( file );
-
-        // restore the original culture settings
-        Thread.CurrentThread.CurrentCulture = originalCulture;
+        try
+        {
+            iniFileR.Save( file );
+        }
+        finally
+        {
+            // restore the original culture settings
+            Thread.CurrentThread.CurrentCulture = originalCulture;
+        }
     }
 }
 }

@@ -52,9 +52,9 @@ namespace Maryblyt71.Core
                 while (!reader.EndOfStream)
                 {
                     string[] array = reader.ReadLine().Split(',');
-                    // Split never returns an empty array, so this check never skips anything. A
-                    // short line throws on the indexing below.
-                    if (array.Length == 0) continue;
+                    // A blank line splits into one empty field and is skipped. A short line
+                    // throws on the indexing below.
+                    if (array.Length == 0 || array[0].Length == 0) continue;
                     for (int i = 0; i < array.Length; i++)
                     {
                         // Strips one pair of surrounding quotes. The length check stops a lone
@@ -115,8 +115,8 @@ namespace Maryblyt71.Core
                     if (array.Length == 0) continue;
                     for (int i = 0; i < array.Length; i++)
                     {
-                        // A lone quote character matches both tests and makes Substring throw.
-                        if (array[i].StartsWith("\"") && array[i].EndsWith("\""))
+                        // The length check stops a lone quote from being cut to a negative length.
+                        if (array[i].Length > 1 && array[i].StartsWith("\"") && array[i].EndsWith("\""))
                         {
                             array[i] = array[i].Substring(1, array[i].Length - 2);
                         }

@@ -42,8 +42,7 @@ namespace Maryblyt71.Core
                 sb.Append(Get(record.PhenologyCode)).Append(DELIMITER);
                 sb.Append(Get(record.MaximumTemperature.DegF.ToString("0.0"))).Append(DELIMITER);
                 sb.Append(Get(record.MinimumTemperature.DegF.ToString("0.0"))).Append(DELIMITER);
-                // Non-rain wetness is written as its enum name, not as the R, D or F letters from
-                // the WetnessType overload.
+                // Non-rain wetness is written as the D or F letter from the WetnessType overload.
                 sb.Append(Get(record.Wetness)).Append(DELIMITER);
                 sb.Append(Get(record.Trauma)).Append(DELIMITER);
                 sb.Append(Get(record.SprayApplied ? "S" : "")).Append(DELIMITER);
@@ -51,9 +50,14 @@ namespace Maryblyt71.Core
                 sb.Append("\r\n");
             }
 
-            File.WriteAllText(filename, sb.ToString());
-
-            Thread.CurrentThread.CurrentCulture = ci;
+            try
+            {
+                File.WriteAllText(filename, sb.ToString());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = ci;
+            }
         }
 
         private static string Get(Trauma w)
@@ -78,7 +82,7 @@ namespace Maryblyt71.Core
             if (w.Cause == WetnessType.Rain)
                 return Get(w.Inches.ToString("0.00"));
             else
-                return Get(w.Cause.ToString());
+                return Get(w.Cause);
         }
 
         private static string Get(WetnessType w)

@@ -102,11 +102,15 @@ namespace Maryblyt71.Core
          ini["TBS"]["Temp High"] = thresholds.TbsTempHigh.DegF.ToString();
          ini["TBS"]["Temp Low"] = thresholds.TbsTempLow.DegF.ToString();
 
-         // The culture is restored only after a successful save. If the save throws, the thread
-         // stays on the invariant culture.
-         ini.Save(file);
-
-         Thread.CurrentThread.CurrentCulture = current;
+         // The culture is restored even if the save throws.
+         try
+         {
+            ini.Save(file);
+         }
+         finally
+         {
+            Thread.CurrentThread.CurrentCulture = current;
+         }
       }
    }
 }

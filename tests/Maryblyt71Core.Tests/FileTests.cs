@@ -39,7 +39,7 @@ namespace Maryblyt71.Core.Tests
         public void V5FileIsReadInFileOrderWithTheGivenYear()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            File.WriteAllLines(path, new[] { "3,15,20,5,12.7,H,S,first,B", "\"3\",\"10\",\"10\",\"0\",\"D\",\"\",\"\",\"\",\"AG\"" });
+            File.WriteAllLines(path, new[] { "3,15,20,5,12.7,H,S,first,B", "\"3\",\"10\",\"10\",\"0\",\"D\",\"\",\"\",\"\",\"AG\"", "" });
 
             var records = new V5FileReader(2014, true, false).ReadFile(path);
 
@@ -101,6 +101,7 @@ namespace Maryblyt71.Core.Tests
             DataFile loaded = new DataFile();
             loaded.LoadFile(saved);
 
+            Assert.Equal("\"3/1/14\",\"GT\",\"60.0\",\"40.5\",\"D\",\"\",\"\",\"first\"", File.ReadAllLines(saved)[1]);
             Assert.Equal(saved, file.Filename);
             Assert.False(file.IsDirty);
             Func<InputRecord, string> show = r => $"{r.Date:d} {r.PhenologyCode} {r.MaximumTemperature.DegF} {r.MinimumTemperature.DegF} {r.Wetness.Cause} {r.Wetness.Inches} {r.Trauma} {r.SprayApplied} {r.Notes}";

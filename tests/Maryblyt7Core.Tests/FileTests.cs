@@ -39,7 +39,7 @@ namespace Maryblyt7.Core.Tests
         public void V5FileIsReadInFileOrderWithTheGivenYear()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            File.WriteAllLines(path, new[] { "3,15,20,5,12.7,H,S,first,B", "\"3\",\"10\",\"10\",\"0\",\"D\",\"\",\"\",\"\",\"AG\"" });
+            File.WriteAllLines(path, new[] { "3,15,20,5,12.7,H,S,first,B", "\"3\",\"10\",\"10\",\"0\",\"D\",\"\",\"\",\"\",\"AG\"", "" });
 
             var records = new V5FileReader(2014, true, false).ReadFile(path);
 
@@ -54,6 +54,15 @@ namespace Maryblyt7.Core.Tests
             Assert.Equal(Phenology.Bloom, records[0].Phenology);
             Assert.Equal(WetnessType.Dew, records[1].Wetness.Cause);
             Assert.Equal(Phenology.GreenTip, records[1].Phenology);
+        }
+
+        [Fact]
+        public void V7FieldOfOneQuoteIsReadAsItIs()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllLines(path, new[] { Season.Header, "3/1/14,B,80,60,0,,,\"" });
+
+            Assert.Equal("\"", new V7FileReader().ReadFile(path).Single().Notes);
         }
 
         [Fact]
@@ -101,6 +110,7 @@ namespace Maryblyt7.Core.Tests
             DataFile loaded = new DataFile();
             loaded.LoadFile(saved);
 
+            Assert.Equal("\"3/1/14\",\"GT\",\"60.0\",\"40.5\",\"D\",\"\",\"\",\"first\"", File.ReadAllLines(saved)[1]);
             Assert.Equal(saved, file.Filename);
             Assert.False(file.IsDirty);
             Func<InputRecord, string> show = r => $"{r.Date:d} {r.PhenologyCode} {r.MaximumTemperature.DegF} {r.MinimumTemperature.DegF} {r.Wetness.Cause} {r.Wetness.Inches} {r.Trauma} {r.SprayApplied} {r.Notes}";
