@@ -67,7 +67,8 @@ namespace Maryblyt7.Core
         }
 
         /// <summary>
-        /// Operators dereference both sides, so a null operand throws NullReferenceException.
+        /// Ordering and arithmetic operators dereference both sides, so a null operand throws
+        /// NullReferenceException. == and != go through Equals, where null equals only null.
         /// </summary>
         public static bool operator > (DegreeDay t1, DegreeDay t2) {
             return t1.DegreeDaysF > t2.DegreeDaysF;
@@ -83,10 +84,10 @@ namespace Maryblyt7.Core
             return t1.DegreeDaysF <= t2.DegreeDaysF;
         }
         public static bool operator == (DegreeDay t1, DegreeDay t2) {
-            return t1.DegreeDaysF == t2.DegreeDaysF;
+            return Equals(t1, t2);
         }
         public static bool operator != (DegreeDay t1, DegreeDay t2) {
-            return !(t1.DegreeDaysF == t2.DegreeDaysF);
+            return !Equals(t1, t2);
         }
 
         /// <summary>

@@ -61,14 +61,15 @@ namespace Maryblyt7.Core
 		}
 
 		/// <summary>
-		/// sprayEffectiveness is a percentage: 80 leaves 20% of the total, 100 leaves zero. The
-		/// last day's correction state is kept, so the next Add still subtracts its full
-		/// provisional value.
+		/// sprayEffectiveness is a percentage: 80 leaves 20% of the total, 100 leaves zero. As in
+		/// the other reductions, the last day's correction state is cleared.
 		/// </summary>
 		public void ReduceWithSprayEffectiveness(double sprayEffectiveness)
 		{
 			AccumulatedDegreeDays = DegreeDay.InDegF( AccumulatedDegreeDays.DegDaysF - 
 				AccumulatedDegreeDays.DegDaysF * sprayEffectiveness/100);
+			LastCalculation = DegreeDay.InDegF(0.0);
+			LastEntry = null;
 		}
 
 		/// <summary>

@@ -60,9 +60,8 @@ namespace Maryblyt71.Core
       /// <returns></returns>
       public static bool operator !=(DegreeDay t1, DegreeDay t2)
       {
-         // Comparison operators read the field directly, so a null operand throws instead of
-         // comparing.
-         return t1.DegreeDaysF != t2.DegreeDaysF;
+         // Equals takes null operands: null equals only null.
+         return !Equals(t1, t2);
       }
 
       /// <summary>
@@ -117,7 +116,7 @@ namespace Maryblyt71.Core
       /// <returns></returns>
       public static bool operator ==(DegreeDay t1, DegreeDay t2)
       {
-         return t1.DegreeDaysF == t2.DegreeDaysF;
+         return Equals(t1, t2);
       }
 
       /// <summary>
@@ -243,8 +242,7 @@ namespace Maryblyt71.Core
       /// </returns>
       public override string ToString()
       {
-         // The second figure is Celsius degree-hours, despite the "deg C" label.
-         return $"DegreeDays [{this.DegreeDaysF} deg F, {this.DegHoursC} deg C]";
+         return $"DegreeDays [{this.DegreeDaysF} deg F, {this.DegDaysC} deg C]";
       }
 
       #endregion IObjectVB6

@@ -87,9 +87,11 @@ namespace Maryblyt71.Core
       /// <param name="sprayEffectiveness">The spray effectiveness.</param>
       public void ReduceWithSprayEffectiveness(double sprayEffectiveness)
       {
-         // For example, an effectiveness of 100 clears all heat and 25 leaves 75%. The provisional
-         // day is not cleared, so the next Add subtracts its full figure from the reduced total.
+         // For example, an effectiveness of 100 clears all heat and 25 leaves 75%. As after the
+         // other reductions, there is no provisional day left to replace, so the next Add only adds.
          this.AccumulatedDegreeDays = DegreeDay.InDegF(this.AccumulatedDegreeDays.DegDaysF - (this.AccumulatedDegreeDays.DegDaysF * sprayEffectiveness / 100.0));
+         this.LastCalculation = DegreeDay.InDegF(0);
+         this.LastEntry = null;
       }
 
       /// <summary>

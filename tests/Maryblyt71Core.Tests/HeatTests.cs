@@ -28,6 +28,17 @@ namespace Maryblyt71.Core.Tests
         }
 
         [Fact]
+        public void DegreeDayComparesWithNull()
+        {
+            DegreeDay none = null;
+
+            Assert.True(none == null);
+            Assert.False(DegreeDay.InDegF(5) == null);
+            Assert.True(DegreeDay.InDegF(5) != null);
+            Assert.False(DegreeDay.InDegF(5) != DegreeDay.InDegF(5));
+        }
+
+        [Fact]
         public void DoubleSineClockCorrectsThePreviousDayWithTheNextMinimum()
         {
             IHeatClock clock = new HeatClockFactory(HeatClockType.DoubleSine).GetHeatClock(Temperature.InDegF(50), Temperature.InDegF(90));
