@@ -30,9 +30,9 @@ public class SettingsWriter
 
         iniFileR["SeasonProperties"]["Variety"] = props.Variety;
         iniFileR["SeasonProperties"]["Orchard"] = props.Orchard;
-        // Enum value 0 is written as "Apples" and anything else as "Pears", matching the reader's
+        // Apples is written as "Apples" and anything else as "Pears", matching the reader's
         // case-insensitive "APPLES" test.
-        iniFileR["SeasonProperties"]["Season Type"] = ((int) props.SeasonType) == 0  ? "Apples" : "Pears";
+        iniFileR["SeasonProperties"]["Season Type"] = props.SeasonType == SeasonType.Apples ? "Apples" : "Pears";
 
         // CRLF is escaped as "<\n>" to keep the description on one INI line. A null description is
         // written as empty, which the reader restores as an empty string.

@@ -41,9 +41,8 @@ namespace Maryblyt71.Core
       /// <returns></returns>
       public CbsValue[] Predict(IList<InputRecord> Records)
       {
-         // Until the first record with Phenology 0, days are CMS with value 0 and no heat is
-         // counted.
-         bool bloomStarted = false;
+         // Until the first GreenTip record, days are CMS with value 0 and no heat is counted.
+         bool greenTipReached = false;
 
          // CbsValue is written through the array element, so each entry starts with default Type
          // and Value.
@@ -56,12 +55,12 @@ namespace Maryblyt71.Core
          // last one stopped.
          for (; i < Records.Count; i++)
          {
-            if (Records[i].Phenology == 0)
+            if (Records[i].Phenology == Phenology.GreenTip)
             {
-               bloomStarted = true;
+               greenTipReached = true;
             }
 
-            if (bloomStarted == false)
+            if (greenTipReached == false)
             {
                cbsResults[i].Type = CbsPreditionType.CMS;
                cbsResults[i].Value = 0;

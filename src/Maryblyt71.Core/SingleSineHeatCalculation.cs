@@ -37,21 +37,21 @@ namespace Maryblyt71.Core
 			{
 				return DegreeDay.InDegF(this.UpperThresholdTemp.DegF - this.LowerThresholdTemp.DegF);
 			}
-			// 1.5707963267948966 is π/2. For 50..70 °F with thresholds 55/90, the amplitude is 10,
-			// the mean 60 and the angle -π/6, giving (5·2π/3 + 8.66)/π ≈ 6.
+			// For 50..70 °F with thresholds 55/90, the amplitude is 10, the mean 60 and the angle
+			// -π/6, giving (5·2π/3 + 8.66)/π ≈ 6.
 			if (tmin <= this.LowerThresholdTemp && tmin <= this.UpperThresholdTemp && tmax >= this.LowerThresholdTemp && tmax <= this.UpperThresholdTemp)
 			{
 				double amplitude = (tmax.DegF - tmin.DegF) / 2.0;
 				double mean = (tmax.DegF + tmin.DegF) / 2.0;
 				double lowerAngle = Math.Asin((this.LowerThresholdTemp.DegF - mean) / amplitude);
-				return DegreeDay.InDegF(Math.Round(1.0 / Math.PI * ((mean - this.LowerThresholdTemp.DegF) * (1.5707963267948966 - lowerAngle) + amplitude * Math.Cos(lowerAngle))));
+				return DegreeDay.InDegF(Math.Round(1.0 / Math.PI * ((mean - this.LowerThresholdTemp.DegF) * (Math.PI / 2.0 - lowerAngle) + amplitude * Math.Cos(lowerAngle))));
 			}
 			if (tmin >= this.LowerThresholdTemp && tmin <= this.UpperThresholdTemp && tmax >= this.LowerThresholdTemp && tmax >= this.UpperThresholdTemp)
 			{
 				double amplitude = (tmax.DegF - tmin.DegF) / 2.0;
 				double mean = (tmax.DegF + tmin.DegF) / 2.0;
 				double upperAngle = Math.Asin((this.UpperThresholdTemp.DegF - mean) / amplitude);
-				return DegreeDay.InDegF(Math.Round(1.0 / Math.PI * ((mean - this.LowerThresholdTemp.DegF) * (1.5707963267948966 + upperAngle) + (this.UpperThresholdTemp.DegF - this.LowerThresholdTemp.DegF) * (1.5707963267948966 - upperAngle) - amplitude * Math.Cos(upperAngle))));
+				return DegreeDay.InDegF(Math.Round(1.0 / Math.PI * ((mean - this.LowerThresholdTemp.DegF) * (Math.PI / 2.0 + upperAngle) + (this.UpperThresholdTemp.DegF - this.LowerThresholdTemp.DegF) * (Math.PI / 2.0 - upperAngle) - amplitude * Math.Cos(upperAngle))));
 			}
 			if (tmin <= this.LowerThresholdTemp && tmin <= this.UpperThresholdTemp && tmax >= this.LowerThresholdTemp && tmax >= this.UpperThresholdTemp)
 			{
@@ -59,7 +59,7 @@ namespace Maryblyt71.Core
 				double mean = (tmax.DegF + tmin.DegF) / 2.0;
 				double lowerAngle = Math.Asin((this.LowerThresholdTemp.DegF - mean) / amplitude);
 				double upperAngle = Math.Asin((this.UpperThresholdTemp.DegF - mean) / amplitude);
-				return DegreeDay.InDegF(Math.Round(1.0 / Math.PI * ((mean - this.LowerThresholdTemp.DegF) * (upperAngle - lowerAngle) + amplitude * (Math.Cos(lowerAngle) - Math.Cos(upperAngle)) + (this.UpperThresholdTemp.DegF - this.LowerThresholdTemp.DegF) * (1.5707963267948966 - upperAngle))));
+				return DegreeDay.InDegF(Math.Round(1.0 / Math.PI * ((mean - this.LowerThresholdTemp.DegF) * (upperAngle - lowerAngle) + amplitude * (Math.Cos(lowerAngle) - Math.Cos(upperAngle)) + (this.UpperThresholdTemp.DegF - this.LowerThresholdTemp.DegF) * (Math.PI / 2.0 - upperAngle))));
 			}
 			// Reached only when every comparison fails, such as with a NaN temperature.
 			throw new Exception();
