@@ -119,8 +119,8 @@ namespace Maryblyt7.Core
             //which will be when the window first opens.
             int integrationStartDateIndex = 0;
 
-            //a flag to test if the window index has been unset
-            bool windowIndexUnset = false;
+            //a flag to test if the window index has been set
+            bool windowIndexSet = false;
 
             //a flag to test if petal fall has been reached.
             bool petalFallHasBeenReached = false;
@@ -145,17 +145,17 @@ namespace Maryblyt7.Core
                 {
                     petalFallHasBeenReached = true;
                 }
-                else if (!windowIndexUnset
+                else if (!windowIndexSet
                          && Records[i].Phenology == Phenology.Bloom)
                 {
                     //set the integration start date
                     //to the start of flower petal hanging/bloom.
                     integrationStartDateIndex = i;
-                    windowIndexUnset = true;
+                    windowIndexSet = true;
                 }
 
                 //do not accumulate if we haven't reach bloom.
-                if(!windowIndexUnset)
+                if(!windowIndexSet)
                 {
                     EIP[i] = 0;
                     continue;

@@ -10,7 +10,7 @@ namespace Maryblyt7.Core
 		/// written into Records by the earlier ones. EIP must be set before BHWTR, TBS and SBS; BBS
 		/// and CBS must be set before SBS.
 		/// </summary>
-		public IList<OutputRecord> GetPredictionOutputs(IList<InputRecord> inputRecords, ModelThresholds thresholds, bool _sprayOn)
+		public IList<OutputRecord> GetPredictionOutputs(IList<InputRecord> inputRecords, ModelThresholds thresholds, bool sprayOn)
 		{
 			if (thresholds == null)
 			{
@@ -19,8 +19,8 @@ namespace Maryblyt7.Core
 			ModelContext ctx = new ModelContext();
 			ctx.SetCalculationMethod(thresholds.DegreeDayCalculationMethod);
 			List<OutputRecord> Records = new List<OutputRecord>();
-			IHeatClock clock4G55 = ctx.HeatClock.GetHeatClock(Temperature.InDegF(55.0), Temperature.InDegF(90.0));
-			IHeatClock clock4G40 = ctx.HeatClock.GetHeatClock(Temperature.InDegF(40.0), Temperature.InDegF(90.0));
+			IHeatClock clockOver55 = ctx.HeatClock.GetHeatClock(Temperature.InDegF(55.0), Temperature.InDegF(90.0));
+			IHeatClock clockOver40 = ctx.HeatClock.GetHeatClock(Temperature.InDegF(40.0), Temperature.InDegF(90.0));
 			bool phenologyOccurred = false;
 			foreach (InputRecord inputRecord in inputRecords)
 			{
@@ -42,7 +42,7 @@ namespace Maryblyt7.Core
 				{
 					r.PhenologyCode = r.PhenologyCode.ToUpper();
 				}
-				if (_sprayOn)
+				if (sprayOn)
 				{
 					r.SprayApplied = inputRecord.SprayApplied;
 				}
@@ -82,13 +82,13 @@ namespace Maryblyt7.Core
 				{
 					// This clock is rebuilt every day, so its value covers only the current day
 					// and is not a running total.
-					IHeatClock clock65_90 = ctx.HeatClock.GetHeatClock(Temperature.InDegF(65.0), Temperature.InDegF(90.0));
-					clock65_90.Add(r.MinimumTemperature, r.MaximumTemperature);
-					clock4G55.Add(r.MinimumTemperature, r.MaximumTemperature);
-					clock4G40.Add(r.MinimumTemperature, r.MaximumTemperature);
-					r.DebugNotes.Add("Acc DD>55: " + clock4G55.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
-					r.DebugNotes.Add("Acc DD>40: " + clock4G40.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
-					r.DebugNotes.Add("DH>65: " + clock65_90.GetDegreeDaysOverThreshold().DegHoursF.ToString("0"));
+					IHeatClock clockOver65 = ctx.HeatClock.GetHeatClock(Temperature.InDegF(65.0), Temperature.InDegF(90.0));
+					clockOver65.Add(r.MinimumTemperature, r.MaximumTemperature);
+					clockOver55.Add(r.MinimumTemperature, r.MaximumTemperature);
+					clockOver40.Add(r.MinimumTemperature, r.MaximumTemperature);
+					r.DebugNotes.Add("Acc DD>55: " + clockOver55.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
+					r.DebugNotes.Add("Acc DD>40: " + clockOver40.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
+					r.DebugNotes.Add("DH>65: " + clockOver65.GetDegreeDaysOverThreshold().DegHoursF.ToString("0"));
 				}
 				Records.Add(r);
 			}

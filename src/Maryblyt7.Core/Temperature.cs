@@ -55,8 +55,8 @@ namespace Maryblyt7.Core
 		{
 			get
 			{	
-				const double deltasCTo5perF = 0.5555555555555556;
-				return deltasCTo5perF * (this.DegreesF - 32);
+				const double degreesCPerDegreeF = 0.5555555555555556;
+				return degreesCPerDegreeF * (this.DegreesF - 32);
 			}
 		}
 

@@ -64,7 +64,7 @@ namespace Maryblyt71.Core
             DegreeDay[] DegDays = GetDailyDegreeDays(Records);
             //degree day window start index
             int ddIntegrationWindowIndex = 0;
-            bool ccetInitiated = false;
+            bool windowIndexSet = false;
             bool petalFallEncountered = false;
             int eip = 0;
 
@@ -77,22 +77,22 @@ namespace Maryblyt71.Core
                 // cannot restart the window.
                 if (Records[i].Phenology == Phenology.PetalFall || Records[i].Phenology == Phenology.PostBloom)
                     petalFallEncountered = true;
-                else if (!ccetInitiated && (Records[i].Phenology == Phenology.Bloom))
+                else if (!windowIndexSet && (Records[i].Phenology == Phenology.Bloom))
                 {
                     // Only the first Bloom record opens the window. Later Bloom days leave its
                     // start alone.
                     ddIntegrationWindowIndex = i;
-                    ccetInitiated = true;
+                    windowIndexSet = true;
                 }
 
-                if (!ccetInitiated)
+                if (!windowIndexSet)
                     EIP[i] = 0;
                 else if (petalFallEncountered)
                     EIP[i] = 0;
                 else
                 {
                     //eip components
-                    IHeatClock ddClockReverse;
+                    IHeatClock heatClock;
 
                     //calculate DD over series
                     double DegDaysOverSeries = 0.0;
@@ -143,18 +143,18 @@ namespace Maryblyt71.Core
 
                     // This sum only feeds the notes. The EIP itself comes from the heat clock
                     // below.
-                    double totalDO = 0d;
+                    double accumDD = 0d;
                     for (int j = ddIntegrationWindowIndex; j < i; j++)
                     {
-                        totalDO += DegDays[j].DegDaysF;
+                        accumDD += DegDays[j].DegDaysF;
                         Records[i].EipNotes.Add("+" + DegDays[j].DegDaysF.ToString());
                     }
                     Records[i].EipNotes.Add("Accumulated DD over " + EIP_WINDOW_TEMP_LOW.DegF + " is "
-                        + totalDO + " since " + Records[ddIntegrationWindowIndex].Date.ToString("M/d") + ".");
+                        + accumDD + " since " + Records[ddIntegrationWindowIndex].Date.ToString("M/d") + ".");
 
                     // A new clock is built for each day and replays the whole window up to and
                     // including today, so earlier days' discounts do not carry over.
-                    ddClockReverse = Context.HeatClock.GetHeatClock(EIP_TEMP_LOW, EIP_TEMP_HIGH);
+                    heatClock = Context.HeatClock.GetHeatClock(EIP_TEMP_LOW, EIP_TEMP_HIGH);
                     bool sprayOccured = false;
 
                     // If the kill check moved the start past i, the loop does not run and the
@@ -164,13 +164,13 @@ namespace Maryblyt71.Core
                     for (int j = ddIntegrationWindowIndex; j <= i; j++)
                     {
                         //add to eip dd/heat clock
-                        ddClockReverse.Add(Records[j].MinimumTemperature,
+                        heatClock.Add(Records[j].MinimumTemperature,
                             Records[j].MaximumTemperature);
                         // The eip value is replaced on every step, so only the value from the last
                         // step (j == i) reaches EIP[i].
-                        eip = PercentIndexer.CalculateHours(ddClockReverse.GetDegreeDaysOverThreshold(),
+                        eip = PercentIndexer.CalculateHours(heatClock.GetDegreeDaysOverThreshold(),
                             EIP_DH_THRESHOLD);
-                        Records[i].EipNotes.Add("DH is " + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
+                        Records[i].EipNotes.Add("DH is " + heatClock.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
                             + " up to " + Records[j].Date.ToString("M/d") + " before negative adjustments.");
 
                         //if planned spray, then adjust for efficacy
@@ -244,35 +244,35 @@ namespace Maryblyt71.Core
 
                             if (ColdDayCounter == 1)
                             {
-                                double y = ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF;
-                                ddClockReverse.ReduceByOneThird();
+                                double oldDH = heatClock.GetDegreeDaysOverThreshold().DegHoursF;
+                                heatClock.ReduceByOneThird();
                                 // 0.66 is used as an approximation of two thirds. For example, 100
                                 // becomes 66.
                                 eip = (int)Math.Round(Math.Ceiling(eip * 0.66));
                                 Records[i].EipNotes.Add("DH reduced by 1/3 from "
-                                    + y.ToString("0.0") 
-                                    + " to " + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
+                                    + oldDH.ToString("0.0") 
+                                    + " to " + heatClock.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
                                     + " due to 1st day <= " + COLD_DAY_TEMP.DegF + " F.");
                             }
                             else if (ColdDayCounter == 2)
                             {
-                                double x = ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF;
-                                ddClockReverse.ReduceByHalf();
+                                double oldDH = heatClock.GetDegreeDaysOverThreshold().DegHoursF;
+                                heatClock.ReduceByHalf();
                                 eip = (int)Math.Round(Math.Ceiling(eip * 0.5));
                                 Records[i].EipNotes.Add("DH reduced by 1/2 from "
-                                    + x.ToString("0.0")
-                                    + " to " + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
+                                    + oldDH.ToString("0.0")
+                                    + " to " + heatClock.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
                                     + " due to 2nd day <= " + COLD_DAY_TEMP.DegF + " F.");
                             }
                             else if (ColdDayCounter > 2)
                             {                            
                                 // From a third cold day on, the clock is emptied and the window
                                 // restarts today.
-                                ddClockReverse.Reset();
+                                heatClock.Reset();
                                 eip = 0;
                                 ddIntegrationWindowIndex = i;
                                 Records[i].EipNotes.Add("DH set to " +
-                                    ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
+                                    heatClock.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
                                     + ", window moved to "
                                     + Records[ddIntegrationWindowIndex].Date.ToString("M/d")
                                     + " due to <= " + COLD_DAY_TEMP.DegF + " F.");
@@ -281,14 +281,14 @@ namespace Maryblyt71.Core
                             //freezing day
                             if (Records[i].MinimumTemperature < FREEZE_DAY_TEMP)
                             {                            
-                                ddClockReverse.Reset();
+                                heatClock.Reset();
                                 eip = 0;
                                 if ((Records.Count - 1) >= (i + 1))
                                     ddIntegrationWindowIndex = i + 1;
                                 else
                                     ddIntegrationWindowIndex = i;
                                 Records[i].EipNotes.Add("DH set to "
-                                    + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
+                                    + heatClock.GetDegreeDaysOverThreshold().DegHoursF.ToString("0.0")
                                     + " due to freezing temp < " + FREEZE_DAY_TEMP.DegF 
                                     + "; window moved to "
                                     + Records[ddIntegrationWindowIndex].Date.ToString("M/d")
@@ -302,20 +302,20 @@ namespace Maryblyt71.Core
                     if (Records[i].SprayApplied && SPRAY_EFFECTIVENESS > 0.0)
                     {
                         Records[i].EipNotes.Add("Accumulated DH over " + EIP_TEMP_LOW.DegF + " over window is "
-                            + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF + " before spray discount of "
+                            + heatClock.GetDegreeDaysOverThreshold().DegHoursF + " before spray discount of "
                             + 2*eip + " DH since "
                             + Records[ddIntegrationWindowIndex].Date.ToString("M/d")
                             + ".");
                     } else if (ddIntegrationWindowIndex > 0 && Records[ddIntegrationWindowIndex-1].SprayApplied && SPRAY_EFFECTIVENESS > 0.0)
                     {
                         Records[i].EipNotes.Add("Accumulated DH over " + EIP_TEMP_LOW.DegF + " over window is "
-                            + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF + " without spray day DH of "
+                            + heatClock.GetDegreeDaysOverThreshold().DegHoursF + " without spray day DH of "
                             + 2*nEIP + " since "
                             + Records[ddIntegrationWindowIndex].Date.ToString("M/d")
                             + ".");
                     } else {
                         Records[i].EipNotes.Add("Accumulated DH over " + EIP_TEMP_LOW.DegF + " over window is "
-                            + ddClockReverse.GetDegreeDaysOverThreshold().DegHoursF + " since "
+                            + heatClock.GetDegreeDaysOverThreshold().DegHoursF + " since "
                             + Records[ddIntegrationWindowIndex].Date.ToString("M/d")
                             + ".");
                     }
@@ -337,15 +337,15 @@ namespace Maryblyt71.Core
         {    
             HeatCalculation ddcalc = Context.HeatCalc.GetCalculator(
                 EIP_WINDOW_TEMP_LOW, EIP_WINDOW_TEMP_HIGH);
-            DegreeDay[] daterdds = new DegreeDay[Records.Count];
-            for (int i = 0; i < daterdds.Length; i++)
+            DegreeDay[] ddArr = new DegreeDay[Records.Count];
+            for (int i = 0; i < ddArr.Length; i++)
             {
                 double dd = ddcalc.CalculateDegreeDays(
                     Records[i].MinimumTemperature, Records[i].MaximumTemperature).DegDaysF;
                 dd = Math.Round(dd);
-                daterdds[i] = DegreeDay.InDegF(dd);
+                ddArr[i] = DegreeDay.InDegF(dd);
             }
-            return daterdds;
+            return ddArr;
         }
 
 

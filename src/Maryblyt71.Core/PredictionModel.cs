@@ -9,7 +9,7 @@ namespace Maryblyt71.Core
 		/// maximum aborts the whole run. The predictions below read each other's results, so their
 		/// order matters.
 		/// </summary>
-		public IList<OutputRecord> GetPredictionOutputs(IList<InputRecord> inputRecords, ModelThresholds thresholds, bool _sprayOn)
+		public IList<OutputRecord> GetPredictionOutputs(IList<InputRecord> inputRecords, ModelThresholds thresholds, bool sprayOn)
 		{
 			if (thresholds == null)
 			{
@@ -47,7 +47,7 @@ namespace Maryblyt71.Core
 						outputRecord.PhenologyCode = outputRecord.PhenologyCode.ToUpper();
 					}
 					// With spraying off, every day reports no spray whatever the input says.
-					if (_sprayOn)
+					if (sprayOn)
 					{
 						outputRecord.SprayApplied = inputRecord.SprayApplied;
 					}
