@@ -23,23 +23,20 @@ namespace Maryblyt7.Core
         /// gives 12.5, stored as 12.
         /// </summary>
         public static DegreeDay InDegHoursF(double degreesF) {
-            double DegreeHoursF = Math.Round( degreesF / 24.0 );
-            return new DegreeDay(DegreeHoursF);
+            return new DegreeDay(Math.Round( degreesF / 24.0 ));
         }
 
         public static DegreeDay InDegHoursC(double degreesC) {
             // Celsius degree-hours are scaled by 1.8 then divided by 24, e.g. 100 gives 7.5,
             // rounded to 8.
-            double DegreeHoursF = Math.Round( degreesC * 1.8 / 24.0) ;
-            return new DegreeDay(DegreeHoursF);
+            return new DegreeDay(Math.Round( degreesC * 1.8 / 24.0));
         }
 
         /// <summary>
         /// Rounds to whole degree-days, so 10 Celsius degree-days become 18 F.
         /// </summary>
         public static DegreeDay InDegC(double degreesC) {
-            double degreedays = Math.Round(degreesC * 1.8) ;
-            return new DegreeDay(degreedays);
+            return new DegreeDay(Math.Round(degreesC * 1.8));
         }
 
         public double DegDaysF {

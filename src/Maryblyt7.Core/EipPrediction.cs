@@ -125,8 +125,6 @@ namespace Maryblyt7.Core
             //a flag to test if petal fall has been reached.
             bool petalFallHasBeenReached = false;
 
-            int accumulatedEip = 0;
-
             //hours over threshold for a day
             int eip = 0;
 
@@ -422,11 +420,8 @@ namespace Maryblyt7.Core
                                             " over window is " + heatClock.GetDegreeDaysOverThreshold().DegHoursF + " since " + Records[integrationStartDateIndex].Date.ToString("M/d") + ".");
                 }
 
-                accumulatedEip = eip;
-
-
-                Records[i].EipNotes.Add("EIP is " + accumulatedEip + ".");
-                EIP[i] = accumulatedEip;
+                Records[i].EipNotes.Add("EIP is " + eip + ".");
+                EIP[i] = eip;
 
             }
 

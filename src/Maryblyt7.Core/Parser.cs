@@ -129,8 +129,7 @@ namespace Maryblyt7.Core
 		{
 			try
 			{
-				bool v = Boolean.Parse(token);
-				return v;
+				return Boolean.Parse(token);
 			}
 			catch (Exception)
 			{

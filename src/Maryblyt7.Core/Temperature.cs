@@ -38,7 +38,7 @@ namespace Maryblyt7.Core
 			{
 				sum = sum + temp;
 			}
-			double result = sum.DegF / Convert.ToDouble(temps.Length);
+			double result = sum.DegF / temps.Length;
 			result = Math.Round(result, 1);
 			return InDegF(result);
 		}

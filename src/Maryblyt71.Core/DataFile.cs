@@ -273,11 +273,9 @@ namespace Maryblyt71.Core
             this._SeasonProperties = new SeasonProperties();
          }
 
-         ModelThresholds thresholds;
          // Reading settings replaces the SeasonProperties created just above. Default thresholds
          // are used when no .props file exists.
-         SettingsReader.ReadSettings(file + ".props", out this._SeasonProperties, out thresholds);
-         this._ModelThresholds = thresholds;
+         SettingsReader.ReadSettings(file + ".props", out this._SeasonProperties, out this._ModelThresholds);
          V7FileReader reader = new V7FileReader();
          IList<InputRecord> records = reader.ReadFile(file);
 

@@ -25,7 +25,7 @@ namespace Maryblyt71.Core
       /// </summary>
       /// <param name="minTemp">The min temp.</param>
       /// <param name="maxTemp">The max temp.</param>
-      public void Add(Maryblyt71.Core.Temperature minTemp, Maryblyt71.Core.Temperature maxTemp)
+      public void Add(Temperature minTemp, Temperature maxTemp)
       {
          // Remove the last calculation
          if (LastEntry != null)

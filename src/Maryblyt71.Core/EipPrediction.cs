@@ -321,9 +321,8 @@ namespace Maryblyt71.Core
                     }
 
                     // "set EIP index to zero if zero, otherwise set it to final EIP value""
-                    int adjEip = eip;
-                    Records[i].EipNotes.Add("EIP is " + adjEip + ".");
-                    EIP[i] = adjEip;                    
+                    Records[i].EipNotes.Add("EIP is " + eip + ".");
+                    EIP[i] = eip;
                 }
             }
             return EIP;

@@ -210,7 +210,6 @@ namespace Maryblyt71.Core
 					Wetness result;
 					try
 					{
-						Wetness wetness;
 						if (UseInternationalDecimals)
 						{
 							NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
@@ -218,22 +217,21 @@ namespace Maryblyt71.Core
 							numberFormatInfo.NumberGroupSeparator = ".";
 							if (UseMetricUnits)
 							{
-								wetness = Wetness.InMillimeters((double)decimal.Parse(token, numberFormatInfo));
+								result = Wetness.InMillimeters((double)decimal.Parse(token, numberFormatInfo));
 							}
 							else
 							{
-								wetness = Wetness.InInches((double)decimal.Parse(token, numberFormatInfo));
+								result = Wetness.InInches((double)decimal.Parse(token, numberFormatInfo));
 							}
 						}
 						else if (UseMetricUnits)
 						{
-							wetness = Wetness.InMillimeters(double.Parse(token));
+							result = Wetness.InMillimeters(double.Parse(token));
 						}
 						else
 						{
-							wetness = Wetness.InInches(double.Parse(token));
+							result = Wetness.InInches(double.Parse(token));
 						}
-						result = wetness;
 					}
 					catch (Exception)
 					{

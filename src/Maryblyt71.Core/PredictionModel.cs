@@ -21,66 +21,58 @@ namespace Maryblyt71.Core
 			IHeatClock clockOver55 = modelContext.HeatClock.GetHeatClock(Temperature.InDegF(55.0), Temperature.InDegF(90.0));
 			IHeatClock clockOver40 = modelContext.HeatClock.GetHeatClock(Temperature.InDegF(40.0), Temperature.InDegF(90.0));
 			bool petalFallReached = false;
-			using (IEnumerator<InputRecord> enumerator = inputRecords.GetEnumerator())
+			foreach (InputRecord inputRecord in inputRecords)
 			{
-				while (enumerator.MoveNext())
+				OutputRecord outputRecord = new OutputRecord();
+				outputRecord.RecordId = inputRecord.RecordId;
+				if (inputRecord.MinimumTemperature > inputRecord.MaximumTemperature)
 				{
-					InputRecord inputRecord = enumerator.Current;
-					OutputRecord outputRecord = new OutputRecord();
-					outputRecord.RecordId = inputRecord.RecordId;
-					if (inputRecord.MinimumTemperature > inputRecord.MaximumTemperature)
-					{
-						throw new Exception("tmin must not be greater than tmax");
-					}
-					outputRecord.AverageTemperature = Temperature.CalculateAverage(new Temperature[]
-					{
-						inputRecord.MaximumTemperature,
-						inputRecord.MinimumTemperature
-					});
-					outputRecord.Date = inputRecord.Date;
-					outputRecord.MaximumTemperature = inputRecord.MaximumTemperature;
-					outputRecord.MinimumTemperature = inputRecord.MinimumTemperature;
-					outputRecord.Notes = inputRecord.Notes;
-					outputRecord.PhenologyCode = inputRecord.PhenologyCode;
-					if (outputRecord.PhenologyCode != null)
-					{
-						outputRecord.PhenologyCode = outputRecord.PhenologyCode.ToUpper();
-					}
-					// With spraying off, every day reports no spray whatever the input says.
-					if (sprayOn)
-					{
-						outputRecord.SprayApplied = inputRecord.SprayApplied;
-					}
-					else
-					{
-						outputRecord.SprayApplied = false;
-					}
-					outputRecord.Trauma = inputRecord.Trauma;
-					outputRecord.Wetness = inputRecord.Wetness;
-					// Frost is flagged at a minimum of 28 °F or lower, whether or not a trauma
-					// entry was recorded.
-					if (outputRecord.MinimumTemperature <= Temperature.InDegF(28.0))
-					{
-						outputRecord.FrostOccurred = true;
-					}
-					// Once petal fall is seen the flag stays set, so the 55 and 40 °F clocks keep
-					// accumulating on every later day.
-					if (outputRecord.Phenology == Phenology.PetalFall)
-					{
-						petalFallReached = true;
-					}
-					if (petalFallReached)
-					{
-						IHeatClock clockOver65 = modelContext.HeatClock.GetHeatClock(Temperature.InDegF(65.0), Temperature.InDegF(90.0));
-						clockOver65.Add(outputRecord.MinimumTemperature, outputRecord.MaximumTemperature);
-						clockOver55.Add(outputRecord.MinimumTemperature, outputRecord.MaximumTemperature);
-						clockOver40.Add(outputRecord.MinimumTemperature, outputRecord.MaximumTemperature);
-						outputRecord.DebugNotes.Add("Acc DD>55: " + clockOver55.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
-						outputRecord.DebugNotes.Add("Acc DD>40: " + clockOver40.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
-						outputRecord.DebugNotes.Add("DH>65: " + clockOver65.GetDegreeDaysOverThreshold().DegHoursF.ToString("0"));
-					}
-					outputRecords.Add(outputRecord);
+					throw new Exception("tmin must not be greater than tmax");
 				}
+				outputRecord.AverageTemperature = Temperature.CalculateAverage(inputRecord.MaximumTemperature, inputRecord.MinimumTemperature);
+				outputRecord.Date = inputRecord.Date;
+				outputRecord.MaximumTemperature = inputRecord.MaximumTemperature;
+				outputRecord.MinimumTemperature = inputRecord.MinimumTemperature;
+				outputRecord.Notes = inputRecord.Notes;
+				outputRecord.PhenologyCode = inputRecord.PhenologyCode;
+				if (outputRecord.PhenologyCode != null)
+				{
+					outputRecord.PhenologyCode = outputRecord.PhenologyCode.ToUpper();
+				}
+				// With spraying off, every day reports no spray whatever the input says.
+				if (sprayOn)
+				{
+					outputRecord.SprayApplied = inputRecord.SprayApplied;
+				}
+				else
+				{
+					outputRecord.SprayApplied = false;
+				}
+				outputRecord.Trauma = inputRecord.Trauma;
+				outputRecord.Wetness = inputRecord.Wetness;
+				// Frost is flagged at a minimum of 28 °F or lower, whether or not a trauma
+				// entry was recorded.
+				if (outputRecord.MinimumTemperature <= Temperature.InDegF(28.0))
+				{
+					outputRecord.FrostOccurred = true;
+				}
+				// Once petal fall is seen the flag stays set, so the 55 and 40 °F clocks keep
+				// accumulating on every later day.
+				if (outputRecord.Phenology == Phenology.PetalFall)
+				{
+					petalFallReached = true;
+				}
+				if (petalFallReached)
+				{
+					IHeatClock clockOver65 = modelContext.HeatClock.GetHeatClock(Temperature.InDegF(65.0), Temperature.InDegF(90.0));
+					clockOver65.Add(outputRecord.MinimumTemperature, outputRecord.MaximumTemperature);
+					clockOver55.Add(outputRecord.MinimumTemperature, outputRecord.MaximumTemperature);
+					clockOver40.Add(outputRecord.MinimumTemperature, outputRecord.MaximumTemperature);
+					outputRecord.DebugNotes.Add("Acc DD>55: " + clockOver55.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
+					outputRecord.DebugNotes.Add("Acc DD>40: " + clockOver40.GetDegreeDaysOverThreshold().DegDaysF.ToString("0"));
+					outputRecord.DebugNotes.Add("DH>65: " + clockOver65.GetDegreeDaysOverThreshold().DegHoursF.ToString("0"));
+				}
+				outputRecords.Add(outputRecord);
 			}
 			// EIP has to be filled in before the blossom risk and trauma predictions, which read
 			// it.

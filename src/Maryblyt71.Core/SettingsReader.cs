@@ -35,8 +35,6 @@ namespace Maryblyt71.Core
             IniFile ini = IniFile.FromFile(file);
 
             // Read in the stored properties
-            var ignoreme = ini["SeasonPropertie"];
-
             props.Variety = ini["SeasonProperties"]["Variety"];
             props.Orchard = ini["SeasonProperties"]["Orchard"];
             // Any Season Type other than "APPLES", case-insensitive, gives Pears. A missing key

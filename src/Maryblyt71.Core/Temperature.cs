@@ -72,7 +72,7 @@ namespace Maryblyt71.Core
 			{
 				temperature += t;
 			}
-			return Temperature.InDegF(Math.Round(temperature.DegF / Convert.ToDouble(temps.Length), 1));
+			return Temperature.InDegF(Math.Round(temperature.DegF / temps.Length, 1));
 		}
 		public static Temperature InDegC(double degreesC)
 		{
