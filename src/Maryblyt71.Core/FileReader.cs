@@ -173,14 +173,14 @@ namespace Maryblyt71.Core
                 }
             }
 
-            SortedList<int, InputRecord> nums = new SortedList<int, InputRecord>();
+            SortedList<int, InputRecord> sortedRecords = new SortedList<int, InputRecord>();
             foreach (InputRecord r in dates.Values)
             {
-                nums.Add(r.RecordId, r);
+                sortedRecords.Add(r.RecordId, r);
             }
 
             Thread.CurrentThread.CurrentCulture = ci;
-            return nums.Values;
+            return sortedRecords.Values;
         }
     }
 }
